@@ -43,5 +43,6 @@ public class UI_Loading : MonoBehaviour {
 
     void OnLoaded()
     {
+        Application.LoadLevel("Cover");
     }
 }
