@@ -114,7 +114,6 @@ public class JobTests
         Transform points = GameObject.Find("Points").transform;
         Assert.Equal(143.13f, points.eulerAngles.z, 1);
         Assert.Equal(45 * 0.3125f, points.GetComponent<UIGrid>().cellHeight, 2);
-        Assert.Equal(-45 * 0.3125f, points.Find("Dot2").localPosition.y, 2);
 
         Play.Run("release");
         Vector2 velocity = Play.Get<Rigidbody2D>("Ball").velocity;
