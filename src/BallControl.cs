@@ -207,7 +207,6 @@ public class BallControl : MonoBehaviour {
                     case 20:
                         if (PlayerPrefs.GetInt("level_20") == 0)
                         {
-                            PlayerPrefs.SetInt("TLPay", PlayerPrefs.GetInt("TLPay") + 5);
                             PlayerPrefs.SetInt("level_20", 1);
                             PlayerPrefs.SetInt("TLPay", PlayerPrefs.GetInt("TLPay") + 5);
                         }

@@ -107,6 +107,9 @@ public class LevelManager : MonoBehaviour {
 						int NotWireNum = AllLevelObjectNum - WireNum;
 						int WireNum1 = WireNum;
 						int ToneNum = LevelNeedDestoryNum - WireNum;
+						foreach (AudioSource old in GameObject.Find ("Camera").GetComponents<AudioSource> ()) {
+								Destroy (old);
+						}
 						SoundController.m_soundController.soundControl = new AudioSource[NotWireNum];
 						for (int i = 0; i < NotWireNum; i++) {
 								SoundController.m_soundController.soundControl [i] = GameObject.Find ("Camera").gameObject.AddComponent<AudioSource> ();
@@ -267,7 +270,7 @@ public class LevelManager : MonoBehaviour {
 				if (SaveData.m_SaveData.GetChooseLevel () < 4 || BallControl.m_ballControl.hasDestoryNum >= LevelNeedDestoryNum) {
 						return;
 				}
-				if (HelpArrow.gameObject.activeSelf) {
+				if (!HelpArrow || HelpArrow.gameObject.activeSelf) {
 						return;
 				}
 				HelpLight.GetComponent<TweenScale> ().enabled = true;

@@ -235,7 +235,7 @@ public class JobTests
     {
         Play.Level(20);
         Play.Run("press 360 640", "release");
-        Assert.Equal(10, PlayerPrefs.GetInt("TLPay"));
+        Assert.Equal(5, PlayerPrefs.GetInt("TLPay"));
         Assert.Equal(1, PlayerPrefs.GetInt("level_20"));
     }
 
