@@ -456,11 +456,10 @@ public class BallControl : MonoBehaviour {
     {
         // Aims the ball from its position toward the hint ball and stores their 2D distance in
         // BallDistance for the line length and the cancel test.
-        Vector3 old = new Vector3(Ball1.transform.position.x, Ball1.transform.position.y, Ball1.transform.position.z);
-        Quaternion l = Quaternion.FromToRotation(Vector2.up, old - Ball.transform.position);
-        Ball.transform.rotation = l;
+        Vector3 HintPos = Ball1.transform.position;
+        Ball.transform.rotation = Quaternion.FromToRotation(Vector2.up, HintPos - Ball.transform.position);
         // Plain 2D distance; z is ignored. For an offset of (0.3, 0.4) it is 0.5.
-        BallDistance = Mathf.Sqrt((old.x - Ball.transform.position.x) * (old.x - Ball.transform.position.x) + (old.y - Ball.transform.position.y) * (old.y - Ball.transform.position.y));
+        BallDistance = Mathf.Sqrt((HintPos.x - Ball.transform.position.x) * (HintPos.x - Ball.transform.position.x) + (HintPos.y - Ball.transform.position.y) * (HintPos.y - Ball.transform.position.y));
 
 
         #region 提示线角度
@@ -575,7 +574,7 @@ public class BallControl : MonoBehaviour {
     {
         spring.enabled = false;
 
-        Transform OutTf = BlackHoleIn.GetComponent<Collider2D>().transform.parent.FindChild("Out");
+        Transform OutTf = BlackHoleIn.transform.parent.FindChild("Out");
         Vector3 OutPos = OutTf.position;
         Quaternion OutRot = OutTf.rotation;
         Ball.transform.localScale = BallOldScale;
