@@ -105,14 +105,13 @@ public class LevelManager : MonoBehaviour {
 
 				if (CurrentLevel.GetComponent<LevelRoot> ()) {
 						int NotWireNum = AllLevelObjectNum - WireNum;
-						int WireNum1 = WireNum;
 						int ToneNum = LevelNeedDestoryNum - WireNum;
 						foreach (AudioSource old in GameObject.Find ("Camera").GetComponents<AudioSource> ()) {
 								Destroy (old);
 						}
 						SoundController.m_soundController.soundControl = new AudioSource[NotWireNum];
 						for (int i = 0; i < NotWireNum; i++) {
-								SoundController.m_soundController.soundControl [i] = GameObject.Find ("Camera").gameObject.AddComponent<AudioSource> ();
+								SoundController.m_soundController.soundControl [i] = GameObject.Find ("Camera").AddComponent<AudioSource> ();
 						}
 						SoundController.m_soundController.SoundNum = new int[ToneNum];
 						for (int i=0; i< ToneNum; i++)
@@ -120,13 +119,13 @@ public class LevelManager : MonoBehaviour {
 								SoundController.m_soundController.SoundNum [i] = CurrentLevel.GetComponent<LevelRoot> ().Tone [i];
 						}
 
-						SoundController.m_soundController.WireSoundControl = new AudioSource[WireNum1];
+						SoundController.m_soundController.WireSoundControl = new AudioSource[WireNum];
 						for (int i =0; i < SoundController.m_soundController.WireSoundControl.Length; i ++)
 						{
-								SoundController.m_soundController.WireSoundControl [i] = GameObject.Find ("Camera").gameObject.AddComponent<AudioSource> ();
+								SoundController.m_soundController.WireSoundControl [i] = GameObject.Find ("Camera").AddComponent<AudioSource> ();
 						}
-						SoundController.m_soundController.WireNum = new int[WireNum1];
-						for (int i=0; i< WireNum1; i++)
+						SoundController.m_soundController.WireNum = new int[WireNum];
+						for (int i=0; i< WireNum; i++)
 						{
 								SoundController.m_soundController.WireNum [i] = CurrentLevel.GetComponent<LevelRoot> ().Wire [i];
 						}
@@ -170,10 +169,10 @@ public class LevelManager : MonoBehaviour {
 				//显示按钮
 				CurrentLevelNum.enabled = true;
 				NextLevelNum.enabled = true;
-				NextLevelNum.transform.GetComponent<UILabel> ().alpha = 1;
+				NextLevelNum.alpha = 1;
 
 				if (SaveData.m_SaveData.GetChooseLevel () > 119) {
-						NextLevelNum.transform.GetComponent<UILabel> ().text = string.Empty;
+						NextLevelNum.text = string.Empty;
 				}
 				CurrentLevelNum.GetComponent<TweenScale> ().ResetToBeginning ();
 				CurrentLevelNum.GetComponent<TweenScale> ().Play ();
