@@ -6,8 +6,7 @@ public class ButtonSelectLevel : MonoBehaviour {
 
 	void Start ()
 	{
-		string temp = this.transform.Find("Label").GetComponent<UILabel>().text;
-		LevelID = int.Parse(temp);
+		LevelID = int.Parse(this.transform.Find("Label").GetComponent<UILabel>().text);
 		Invoke("CheckLevel", 0.01f);
 	}
 
