@@ -396,7 +396,7 @@ public class BaseGameObject : MonoBehaviour {
     //电线动画
     Transform WireAni;
 
-    UnityEngine.Vector3 OldScale;
+    Vector3 OldScale;
 
     bool IsHide;
 }

@@ -19,7 +19,7 @@ public class BaseObjectTest : MonoBehaviour
 		void Start ()
 		{
 				switch (this.ObstacleType) {
-				case BaseObjectTest.Type.Common:
+				case Type.Common:
 						OldScale = this.transform.localScale;
 						this.gameObject.AddComponent<TweenScale> ();
 						TweenScale TS = this.GetComponent<TweenScale> ();
@@ -30,7 +30,7 @@ public class BaseObjectTest : MonoBehaviour
 						
 						this.GetComponent<TweenAlpha> ().duration = 0.4f;
 						break;
-				case BaseObjectTest.Type.Black:
+				case Type.Black:
 						break;
 				}
 				if (Tone) {
@@ -43,17 +43,17 @@ public class BaseObjectTest : MonoBehaviour
 		void OnCollisionEnter2D ()
 		{
 				switch (this.ObstacleType) {
-				case BaseObjectTest.Type.Common:
+				case Type.Common:
 						this.GetComponent<Collider2D> ().enabled = false;
 						this.GetComponent<TweenAlpha> ().PlayReverse ();
 						if (this.GetComponent<TweenScale> ()) {
 								this.GetComponent<TweenScale> ().enabled = true;
 						}
 						break;
-				case BaseObjectTest.Type.Black:
+				case Type.Black:
 			
 						break;
-				case BaseObjectTest.Type.Over:
+				case Type.Over:
 						if (SaveData.m_SaveData.GetChooseLevel () > 120) {
 								Invoke ("BackToCover", 6);
 						}

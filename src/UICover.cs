@@ -135,8 +135,8 @@ public class UICover : MonoBehaviour {
 		{
 			foreach (Transform child in PageAll)
 			{
-				child.transform.localScale = new Vector3(1.2f, 1.2f, 1);
-				child.transform.GetComponent<UISprite>().alpha = 0.3f;
+				child.localScale = new Vector3(1.2f, 1.2f, 1);
+				child.GetComponent<UISprite>().alpha = 0.3f;
 				
 			}
 			
