@@ -3,7 +3,7 @@ using UnityEngine;
 public class UI_Loading : MonoBehaviour {
     private Camera _MainCamera;
     private bool _StartColorChange;
-    private bool _StartColorChange1;
+    private bool _StartColorChangeBack;
     public Transform _title;
 
 	// Use this for initialization
@@ -11,7 +11,7 @@ public class UI_Loading : MonoBehaviour {
     {
         _MainCamera = transform.GetComponent<Camera>();
         Invoke("StartColorChange", 1f);
-        Invoke("StartColorChange1", 3.5f);
+        Invoke("StartColorChangeBack", 3.5f);
 
         Invoke("OnLoaded", 4.5f);
 	}
@@ -24,7 +24,7 @@ public class UI_Loading : MonoBehaviour {
             _MainCamera.backgroundColor = new Color(_MainCamera.backgroundColor.r + 0.01f, _MainCamera.backgroundColor.g + 0.01f, _MainCamera.backgroundColor.b + 0.01f);
         }
 
-        if (_MainCamera.backgroundColor.b > 0f && _StartColorChange1 == true)
+        if (_MainCamera.backgroundColor.b > 0f && _StartColorChangeBack == true)
         {
             _MainCamera.backgroundColor = new Color(_MainCamera.backgroundColor.r - 0.02f, _MainCamera.backgroundColor.g - 0.02f, _MainCamera.backgroundColor.b - 0.02f);
         }
@@ -35,10 +35,10 @@ public class UI_Loading : MonoBehaviour {
         _StartColorChange = true;
     }
 
-    void StartColorChange1()
+    void StartColorChangeBack()
     {
         _StartColorChange = false;
-        _StartColorChange1 = true;
+        _StartColorChangeBack = true;
     }
 
     void OnLoaded()
