@@ -39,22 +39,22 @@ public class CustomJsonController : MonoBehaviour {
 	void CreateFile(string path,string name,string info,bool replace=false)
 	{
 		StreamWriter sw;
-		FileInfo t = new FileInfo(path + "//"+ name);
+		FileInfo file = new FileInfo(path + "//"+ name);
 		
-		if(!t.Exists)
+		if(!file.Exists)
 		{
-			sw = t.CreateText();
+			sw = file.CreateText();
 		}
 		else
 		{
 			if (replace)
 			{
-				t.Delete();
-				sw = t.CreateText();
+				file.Delete();
+				sw = file.CreateText();
 			}
 			else
 			{
-				sw = t.AppendText();
+				sw = file.AppendText();
 			}
 		}
 	
